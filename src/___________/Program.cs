@@ -23,6 +23,10 @@ internal sealed class _SmallBasicProgram {
     public _SmallBasicProgram() {
     }
 
+    static void Main() {
+        _Main();
+    }
+
     static void SetTan(Microsoft.SmallBasic.Library.Primitive field, Microsoft.SmallBasic.Library.Primitive value) {
         tan = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Primitive.SetArrayValue(value, Microsoft.SmallBasic.Library.Primitive.GetArrayValue(tan, i), field), tan, i);
     }
