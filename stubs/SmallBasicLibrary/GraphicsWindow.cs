@@ -127,7 +127,6 @@ namespace Microsoft.SmallBasic.Library {
                 window = new Canvas { ClientSize = image.Size, Text = "Small Basic" };
                 EventHandler moved = (sender, e) => origin = window.PointToScreen(Point.Empty);
                 window.Move += moved;
-                window.Resize += moved;
                 window.Shown += (sender, e) => { moved(sender, e); shown.Set(); };
                 window.FormClosed += (sender, e) => Environment.Exit(0);
                 var timer = new System.Windows.Forms.Timer { Interval = 15 };
