@@ -19,7 +19,7 @@ namespace Microsoft.SmallBasic.Library {
         static float fontSize = 12;
         static bool fontBold;
         static Font font;
-        static Color brushColor = Color.Black;
+        static readonly SolidBrush brush = new SolidBrush(Color.Black);
 
         sealed class Canvas : Form {
             protected override void OnPaintBackground(PaintEventArgs e) {
@@ -66,7 +66,7 @@ namespace Microsoft.SmallBasic.Library {
             set {
                 var text = value.ToString();
                 int rgb;
-                brushColor = text.Length == 7 && text[0] == '#' && int.TryParse(text.Substring(1), NumberStyles.AllowHexSpecifier, null, out rgb)
+                brush.Color = text.Length == 7 && text[0] == '#' && int.TryParse(text.Substring(1), NumberStyles.AllowHexSpecifier, null, out rgb)
                     ? Color.FromArgb(255, Color.FromArgb(rgb)) : Color.Black;
             }
         }
@@ -79,19 +79,11 @@ namespace Microsoft.SmallBasic.Library {
             if (font == null) {
                 font = new Font(fontName, fontSize, fontBold ? FontStyle.Bold : FontStyle.Regular, GraphicsUnit.Pixel);
             }
-            Draw(g => {
-                using (var brush = new SolidBrush(brushColor)) {
-                    g.DrawString(text.ToString(), font, brush, new RectangleF((float)x.Value, (float)y.Value, (float)width.Value, image.Height));
-                }
-            });
+            Draw(g => g.DrawString(text.ToString(), font, brush, new RectangleF((float)x.Value, (float)y.Value, (float)width.Value, image.Height)));
         }
 
         public static void FillEllipse(Primitive x, Primitive y, Primitive width, Primitive height) {
-            Draw(g => {
-                using (var brush = new SolidBrush(brushColor)) {
-                    g.FillEllipse(brush, (float)x.Value, (float)y.Value, (float)width.Value, (float)height.Value);
-                }
-            });
+            Draw(g => g.FillEllipse(brush, (float)x.Value, (float)y.Value, (float)width.Value, (float)height.Value));
         }
 
         internal static void WaitUntilClosed() {

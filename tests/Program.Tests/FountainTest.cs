@@ -24,8 +24,8 @@ public class FountainTest {
         return (Primitive)program.GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
     }
 
-    static string Particle(Primitive particle, int field) {
-        return Primitive.GetArrayValue(particle, field).ToString();
+    static string Particle(Primitive tan, int index, int field) {
+        return Primitive.GetArrayValue(Primitive.GetArrayValue(tan, index), field).ToString();
     }
 
     [Fact]
@@ -33,7 +33,7 @@ public class FountainTest {
         Assert.True(SpinWait.SpinUntil(() => Primitive.ConvertToBoolean(Field("seconds") >= 1), limit), "the clock did not reach 1:0");
         Assert.Equal("51", Field("h").ToString());
         var tan = Field("tan");
-        Assert.Contains(Enumerable.Range(0, 51), i => Particle(Primitive.GetArrayValue(tan, i), 0) != "427" || Particle(Primitive.GetArrayValue(tan, i), 1) != "240");
+        Assert.Contains(Enumerable.Range(0, 51), i => Particle(tan, i, 0) != "427" || Particle(tan, i, 1) != "240");
         var speed = Field("speed");
         Assert.True(Primitive.ConvertToBoolean(speed > 0) && Primitive.ConvertToBoolean(speed <= 2), "speed " + speed.ToString());
     }
@@ -43,7 +43,9 @@ public class FountainTest {
         Assert.True(SpinWait.SpinUntil(() => Field("h").ToString() == "51", limit), "no frame was drawn");
         // At (1, 1) in the window, particles moving left or up leave at once and come back there every round.
         Cursor.Position = new Point(int.Parse(GraphicsWindow.Left.ToString()) + 1, int.Parse(GraphicsWindow.Top.ToString()) + 1);
-        Assert.True(SpinWait.SpinUntil(() => Enumerable.Range(0, 51).Select(i => Primitive.GetArrayValue(Field("tan"), i)).Any(particle =>
-            Particle(particle, 0) == "1" && Particle(particle, 1) == "1" && Regex.IsMatch(Particle(particle, 4), "^#[A-F]*$")), limit), "no particle came back at the pointer");
+        Assert.True(SpinWait.SpinUntil(() => {
+            var tan = Field("tan");
+            return Enumerable.Range(0, 51).Any(i => Particle(tan, i, 0) == "1" && Particle(tan, i, 1) == "1" && Regex.IsMatch(Particle(tan, i, 4), "^#[A-F]*$"));
+        }, limit), "no particle came back at the pointer");
     }
 }
