@@ -42,6 +42,7 @@ internal sealed class _SmallBasicProgram {
                 break;
             }
             rr = ((Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)15))));
+            ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(rr, ca, xz);
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)10))) {
                 ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"A"), ca, xz);
             }

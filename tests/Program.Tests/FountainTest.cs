@@ -45,7 +45,9 @@ public class FountainTest {
         Cursor.Position = new Point(int.Parse(GraphicsWindow.Left.ToString()) + 1, int.Parse(GraphicsWindow.Top.ToString()) + 1);
         Assert.True(SpinWait.SpinUntil(() => {
             var tan = Field("tan");
-            return Enumerable.Range(0, 51).Any(i => Particle(tan, i, 0) == "1" && Particle(tan, i, 1) == "1" && Regex.IsMatch(Particle(tan, i, 4), "^#[A-F]*$"));
+            return Enumerable.Range(0, 51).Any(i => Particle(tan, i, 0) == "1" && Particle(tan, i, 1) == "1");
         }, limit), "no particle came back at the pointer");
+        // Each comes back with a new colour of six digits 1 to F.
+        Assert.True(SpinWait.SpinUntil(() => Regex.IsMatch(Field("c").ToString(), "^#(?=.*[1-9])[1-9A-F]{6}$"), limit), "colour " + Field("c").ToString());
     }
 }
