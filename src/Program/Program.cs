@@ -41,7 +41,7 @@ internal sealed class _SmallBasicProgram {
             if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(xz <= ((Microsoft.SmallBasic.Library.Primitive)6))) {
                 break;
             }
-            rr = ((Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)15))));
+            rr = Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)15));
             ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(rr, ca, xz);
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)10))) {
                 ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"A"), ca, xz);
@@ -61,7 +61,7 @@ internal sealed class _SmallBasicProgram {
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)15))) {
                 ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"F"), ca, xz);
             }
-            xz = ((Microsoft.SmallBasic.Library.Primitive)(xz + ((Microsoft.SmallBasic.Library.Primitive)1)));
+            xz = xz + ((Microsoft.SmallBasic.Library.Primitive)1);
         }
         c = ((Microsoft.SmallBasic.Library.Primitive)"#")
             + Microsoft.SmallBasic.Library.Primitive.GetArrayValue(ca, ((Microsoft.SmallBasic.Library.Primitive)0)) + ((Microsoft.SmallBasic.Library.Primitive)"")
@@ -97,9 +97,9 @@ internal sealed class _SmallBasicProgram {
             }
             SetTan(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Primitive)427));
             SetTan(((Microsoft.SmallBasic.Library.Primitive)1), ((Microsoft.SmallBasic.Library.Primitive)240));
-            SetTan(((Microsoft.SmallBasic.Library.Primitive)2), (((-randomspeed) + (Microsoft.SmallBasic.Library.Math.GetRandomNumber((((Microsoft.SmallBasic.Library.Primitive)(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)))))))));
-            SetTan(((Microsoft.SmallBasic.Library.Primitive)3), (((-randomspeed) + (Microsoft.SmallBasic.Library.Math.GetRandomNumber((((Microsoft.SmallBasic.Library.Primitive)(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)))))))));
-            r = ((Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)5))));
+            SetTan(((Microsoft.SmallBasic.Library.Primitive)2), (-randomspeed) + Microsoft.SmallBasic.Library.Math.GetRandomNumber(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)));
+            SetTan(((Microsoft.SmallBasic.Library.Primitive)3), (-randomspeed) + Microsoft.SmallBasic.Library.Math.GetRandomNumber(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)));
+            r = Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)5));
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(r == ((Microsoft.SmallBasic.Library.Primitive)1))) {
                 SetTan(((Microsoft.SmallBasic.Library.Primitive)4), ((Microsoft.SmallBasic.Library.Primitive)"#0099FF"));
             }
@@ -115,16 +115,16 @@ internal sealed class _SmallBasicProgram {
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(r == ((Microsoft.SmallBasic.Library.Primitive)5))) {
                 SetTan(((Microsoft.SmallBasic.Library.Primitive)4), ((Microsoft.SmallBasic.Library.Primitive)"#F376C5"));
             }
-            i = ((Microsoft.SmallBasic.Library.Primitive)(i + ((Microsoft.SmallBasic.Library.Primitive)1)));
+            i = i + ((Microsoft.SmallBasic.Library.Primitive)1);
         }
         c = ((Microsoft.SmallBasic.Library.Primitive)"#000000");
 
         PickRandomColor();
         SetTan(((Microsoft.SmallBasic.Library.Primitive)4), c);
-        i = ((Microsoft.SmallBasic.Library.Primitive)(i + ((Microsoft.SmallBasic.Library.Primitive)1)));
+        i = i + ((Microsoft.SmallBasic.Library.Primitive)1);
 
         while (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(fpstick < fps)) {
-            fpstick = ((Microsoft.SmallBasic.Library.Primitive)(fpstick + ((Microsoft.SmallBasic.Library.Primitive)1)));
+            fpstick = fpstick + ((Microsoft.SmallBasic.Library.Primitive)1);
             Microsoft.SmallBasic.Library.TextWindow.Clear();
             Microsoft.SmallBasic.Library.TextWindow.WriteLine(((Microsoft.SmallBasic.Library.Primitive)"DEBUG CONSOLE"));
             Microsoft.SmallBasic.Library.TextWindow.WriteLine(((Microsoft.SmallBasic.Library.Primitive)""));
@@ -132,7 +132,7 @@ internal sealed class _SmallBasicProgram {
             Microsoft.SmallBasic.Library.TextWindow.WriteLine((fps) + (((Microsoft.SmallBasic.Library.Primitive)"/") + (fpstick)));
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(fpstick >= fps)) {
                 fpstick = ((Microsoft.SmallBasic.Library.Primitive)0);
-                deley = ((Microsoft.SmallBasic.Library.Primitive)(deley + ((Microsoft.SmallBasic.Library.Primitive)1)));
+                deley = deley + ((Microsoft.SmallBasic.Library.Primitive)1);
                 if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(deley >= ddy)) {
                     deley = ((Microsoft.SmallBasic.Library.Primitive)0);
                     h = Microsoft.SmallBasic.Library.Array.GetItemCount(tan) - ((Microsoft.SmallBasic.Library.Primitive)1);
@@ -149,7 +149,7 @@ internal sealed class _SmallBasicProgram {
                         }
                         Microsoft.SmallBasic.Library.GraphicsWindow.BrushColor = GetTan(((Microsoft.SmallBasic.Library.Primitive)4));
                         Microsoft.SmallBasic.Library.GraphicsWindow.FillEllipse(GetTan(((Microsoft.SmallBasic.Library.Primitive)0)) - (size / ((Microsoft.SmallBasic.Library.Primitive)2)), GetTan(((Microsoft.SmallBasic.Library.Primitive)1)) - (size / ((Microsoft.SmallBasic.Library.Primitive)2)), size, size);
-                        i = ((Microsoft.SmallBasic.Library.Primitive)(i + ((Microsoft.SmallBasic.Library.Primitive)1)));
+                        i = i + ((Microsoft.SmallBasic.Library.Primitive)1);
                     }
                 }
                 miliseconds = miliseconds + ((Microsoft.SmallBasic.Library.Primitive)1);
@@ -179,12 +179,12 @@ internal sealed class _SmallBasicProgram {
                                 GetTan(((Microsoft.SmallBasic.Library.Primitive)1)) > ((Microsoft.SmallBasic.Library.Primitive)480)))) {
                         SetTan(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Mouse.MouseX) - (Microsoft.SmallBasic.Library.GraphicsWindow.Left)));
                         SetTan(((Microsoft.SmallBasic.Library.Primitive)1), ((Microsoft.SmallBasic.Library.Mouse.MouseY) - (Microsoft.SmallBasic.Library.GraphicsWindow.Top)));
-                        SetTan(((Microsoft.SmallBasic.Library.Primitive)2), (((-randomspeed) + (Microsoft.SmallBasic.Library.Math.GetRandomNumber((((Microsoft.SmallBasic.Library.Primitive)(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)))))))));
-                        SetTan(((Microsoft.SmallBasic.Library.Primitive)3), (((-randomspeed) + (Microsoft.SmallBasic.Library.Math.GetRandomNumber((((Microsoft.SmallBasic.Library.Primitive)(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)))))))));
+                        SetTan(((Microsoft.SmallBasic.Library.Primitive)2), (-randomspeed) + Microsoft.SmallBasic.Library.Math.GetRandomNumber(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)));
+                        SetTan(((Microsoft.SmallBasic.Library.Primitive)3), (-randomspeed) + Microsoft.SmallBasic.Library.Math.GetRandomNumber(randomspeed * ((Microsoft.SmallBasic.Library.Primitive)2)));
                         PickRandomColor();
                         SetTan(((Microsoft.SmallBasic.Library.Primitive)4), c);
                     }
-                    i = ((Microsoft.SmallBasic.Library.Primitive)(i + ((Microsoft.SmallBasic.Library.Primitive)1)));
+                    i = i + ((Microsoft.SmallBasic.Library.Primitive)1);
                 }
             }
         }
