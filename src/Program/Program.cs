@@ -1,23 +1,23 @@
 internal sealed class _SmallBasicProgram {
     static Microsoft.SmallBasic.Library.Primitive fps;
     static Microsoft.SmallBasic.Library.Primitive fpstick;
-    static Microsoft.SmallBasic.Library.Primitive ddy;
+    static Microsoft.SmallBasic.Library.Primitive drawdelay;
     static Microsoft.SmallBasic.Library.Primitive deley;
     static Microsoft.SmallBasic.Library.Primitive _true;
     static Microsoft.SmallBasic.Library.Primitive _false;
     static Microsoft.SmallBasic.Library.Primitive miliseconds;
     static Microsoft.SmallBasic.Library.Primitive seconds;
     static Microsoft.SmallBasic.Library.Primitive speed;
-    static Microsoft.SmallBasic.Library.Primitive e;
+    static Microsoft.SmallBasic.Library.Primitive pulsetick;
     static Microsoft.SmallBasic.Library.Primitive randomspeed;
     static Microsoft.SmallBasic.Library.Primitive i;
     static Microsoft.SmallBasic.Library.Primitive tan;
     static Microsoft.SmallBasic.Library.Primitive r;
     static Microsoft.SmallBasic.Library.Primitive c;
-    static Microsoft.SmallBasic.Library.Primitive xz;
-    static Microsoft.SmallBasic.Library.Primitive rr;
+    static Microsoft.SmallBasic.Library.Primitive digitindex;
+    static Microsoft.SmallBasic.Library.Primitive digit;
     static Microsoft.SmallBasic.Library.Primitive ca;
-    static Microsoft.SmallBasic.Library.Primitive h;
+    static Microsoft.SmallBasic.Library.Primitive last;
     static Microsoft.SmallBasic.Library.Primitive size;
 
     public _SmallBasicProgram() {
@@ -36,32 +36,32 @@ internal sealed class _SmallBasicProgram {
     }
 
     static void PickRandomColor() {
-        xz = ((Microsoft.SmallBasic.Library.Primitive)0);
+        digitindex = ((Microsoft.SmallBasic.Library.Primitive)0);
         while (true) {
-            if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(xz <= ((Microsoft.SmallBasic.Library.Primitive)6))) {
+            if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digitindex <= ((Microsoft.SmallBasic.Library.Primitive)6))) {
                 break;
             }
-            rr = Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)15));
-            ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(rr, ca, xz);
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)10))) {
-                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"A"), ca, xz);
+            digit = Microsoft.SmallBasic.Library.Math.GetRandomNumber(((Microsoft.SmallBasic.Library.Primitive)15));
+            ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(digit, ca, digitindex);
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digit == ((Microsoft.SmallBasic.Library.Primitive)10))) {
+                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"A"), ca, digitindex);
             }
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)11))) {
-                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"B"), ca, xz);
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digit == ((Microsoft.SmallBasic.Library.Primitive)11))) {
+                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"B"), ca, digitindex);
             }
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)12))) {
-                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"C"), ca, xz);
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digit == ((Microsoft.SmallBasic.Library.Primitive)12))) {
+                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"C"), ca, digitindex);
             }
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)13))) {
-                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"D"), ca, xz);
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digit == ((Microsoft.SmallBasic.Library.Primitive)13))) {
+                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"D"), ca, digitindex);
             }
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)14))) {
-                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"E"), ca, xz);
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digit == ((Microsoft.SmallBasic.Library.Primitive)14))) {
+                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"E"), ca, digitindex);
             }
-            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(rr == ((Microsoft.SmallBasic.Library.Primitive)15))) {
-                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"F"), ca, xz);
+            if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(digit == ((Microsoft.SmallBasic.Library.Primitive)15))) {
+                ca = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(((Microsoft.SmallBasic.Library.Primitive)"F"), ca, digitindex);
             }
-            xz = xz + ((Microsoft.SmallBasic.Library.Primitive)1);
+            digitindex = digitindex + ((Microsoft.SmallBasic.Library.Primitive)1);
         }
         c = ((Microsoft.SmallBasic.Library.Primitive)"#")
             + Microsoft.SmallBasic.Library.Primitive.GetArrayValue(ca, ((Microsoft.SmallBasic.Library.Primitive)0)) + ((Microsoft.SmallBasic.Library.Primitive)"")
@@ -76,7 +76,7 @@ internal sealed class _SmallBasicProgram {
         Microsoft.SmallBasic.Library.Internal.SmallBasicApplication.BeginProgram();
         fps = ((Microsoft.SmallBasic.Library.Primitive)30);
         fpstick = ((Microsoft.SmallBasic.Library.Primitive)0);
-        ddy = ((Microsoft.SmallBasic.Library.Primitive)2);
+        drawdelay = ((Microsoft.SmallBasic.Library.Primitive)2);
         deley = ((Microsoft.SmallBasic.Library.Primitive)0);
         _true = ((Microsoft.SmallBasic.Library.Primitive)"true");
         _false = ((Microsoft.SmallBasic.Library.Primitive)"false");
@@ -88,7 +88,7 @@ internal sealed class _SmallBasicProgram {
         miliseconds = ((Microsoft.SmallBasic.Library.Primitive)0);
         seconds = ((Microsoft.SmallBasic.Library.Primitive)0);
         speed = ((Microsoft.SmallBasic.Library.Primitive)1);
-        e = ((Microsoft.SmallBasic.Library.Primitive)0);
+        pulsetick = ((Microsoft.SmallBasic.Library.Primitive)0);
         randomspeed = ((Microsoft.SmallBasic.Library.Primitive)20);
         i = ((Microsoft.SmallBasic.Library.Primitive)0);
         while (true) {
@@ -133,18 +133,18 @@ internal sealed class _SmallBasicProgram {
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(fpstick >= fps)) {
                 fpstick = ((Microsoft.SmallBasic.Library.Primitive)0);
                 deley = deley + ((Microsoft.SmallBasic.Library.Primitive)1);
-                if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(deley >= ddy)) {
+                if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(deley >= drawdelay)) {
                     deley = ((Microsoft.SmallBasic.Library.Primitive)0);
-                    h = Microsoft.SmallBasic.Library.Array.GetItemCount(tan) - ((Microsoft.SmallBasic.Library.Primitive)1);
+                    last = Microsoft.SmallBasic.Library.Array.GetItemCount(tan) - ((Microsoft.SmallBasic.Library.Primitive)1);
                     Microsoft.SmallBasic.Library.GraphicsWindow.Clear();
                     Microsoft.SmallBasic.Library.GraphicsWindow.DrawBoundText(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Primitive)0), Microsoft.SmallBasic.Library.GraphicsWindow.Width, ((Microsoft.SmallBasic.Library.Primitive)"Source by Telrelix"));
                     Microsoft.SmallBasic.Library.GraphicsWindow.DrawBoundText(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Primitive)16), Microsoft.SmallBasic.Library.GraphicsWindow.Width, (seconds) + ((Microsoft.SmallBasic.Library.Primitive)":") + (miliseconds));
-                    Microsoft.SmallBasic.Library.GraphicsWindow.DrawBoundText(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Primitive)32), Microsoft.SmallBasic.Library.GraphicsWindow.Width, ((Microsoft.SmallBasic.Library.Primitive)"객체 수 : ") + (h));
+                    Microsoft.SmallBasic.Library.GraphicsWindow.DrawBoundText(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Primitive)32), Microsoft.SmallBasic.Library.GraphicsWindow.Width, ((Microsoft.SmallBasic.Library.Primitive)"객체 수 : ") + (last));
                     Microsoft.SmallBasic.Library.GraphicsWindow.DrawBoundText(((Microsoft.SmallBasic.Library.Primitive)0), ((Microsoft.SmallBasic.Library.Primitive)48), Microsoft.SmallBasic.Library.GraphicsWindow.Width, ((Microsoft.SmallBasic.Library.Primitive)"속도 배속 : ") + (speed));
                     size = ((Microsoft.SmallBasic.Library.Primitive)10);
                     i = ((Microsoft.SmallBasic.Library.Primitive)0);
                     while (true) {
-                        if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(i <= h)) {
+                        if (!Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(i <= last)) {
                             break;
                         }
                         Microsoft.SmallBasic.Library.GraphicsWindow.BrushColor = GetTan(((Microsoft.SmallBasic.Library.Primitive)4));
@@ -157,16 +157,16 @@ internal sealed class _SmallBasicProgram {
                     seconds = seconds + ((Microsoft.SmallBasic.Library.Primitive)1);
                     miliseconds = ((Microsoft.SmallBasic.Library.Primitive)0);
                 }
-                if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(e < ((Microsoft.SmallBasic.Library.Primitive)14))) {
-                    e = e + ((Microsoft.SmallBasic.Library.Primitive)1);
+                if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(pulsetick < ((Microsoft.SmallBasic.Library.Primitive)14))) {
+                    pulsetick = pulsetick + ((Microsoft.SmallBasic.Library.Primitive)1);
                 } else {
-                    e = ((Microsoft.SmallBasic.Library.Primitive)0);
+                    pulsetick = ((Microsoft.SmallBasic.Library.Primitive)0);
                     speed = ((Microsoft.SmallBasic.Library.Primitive)2);
                 }
                 speed = speed + ((-speed) / ((Microsoft.SmallBasic.Library.Primitive)15));
-                h = Microsoft.SmallBasic.Library.Array.GetItemCount(tan) - ((Microsoft.SmallBasic.Library.Primitive)1);
+                last = Microsoft.SmallBasic.Library.Array.GetItemCount(tan) - ((Microsoft.SmallBasic.Library.Primitive)1);
                 i = ((Microsoft.SmallBasic.Library.Primitive)0);
-                while (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(i <= h)) {
+                while (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(i <= last)) {
                     SetTan(((Microsoft.SmallBasic.Library.Primitive)0), GetTan(((Microsoft.SmallBasic.Library.Primitive)0)) + (GetTan(((Microsoft.SmallBasic.Library.Primitive)2)) * speed));
                     SetTan(((Microsoft.SmallBasic.Library.Primitive)1), GetTan(((Microsoft.SmallBasic.Library.Primitive)1)) + (GetTan(((Microsoft.SmallBasic.Library.Primitive)3)) * speed));
                     if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(

@@ -31,7 +31,7 @@ public class FountainTest {
     [Fact]
     public void ParticlesBurstFromTheCentreWhileTheClockRuns() {
         Assert.True(SpinWait.SpinUntil(() => Primitive.ConvertToBoolean(Field("seconds") >= 1), limit), "the clock did not reach 1:0");
-        Assert.Equal("51", Field("h").ToString());
+        Assert.Equal("51", Field("last").ToString());
         var tan = Field("tan");
         Assert.Contains(Enumerable.Range(0, 51), i => Particle(tan, i, 0) != "427" || Particle(tan, i, 1) != "240");
         var speed = Field("speed");
@@ -40,7 +40,7 @@ public class FountainTest {
 
     [Fact]
     public void ParticlesThatLeaveComeBackAtThePointer() {
-        Assert.True(SpinWait.SpinUntil(() => Field("h").ToString() == "51", limit), "no frame was drawn");
+        Assert.True(SpinWait.SpinUntil(() => Field("last").ToString() == "51", limit), "no frame was drawn");
         // At (1, 1) in the window, particles moving left or up leave at once and come back there every round.
         Cursor.Position = new Point(int.Parse(GraphicsWindow.Left.ToString()) + 1, int.Parse(GraphicsWindow.Top.ToString()) + 1);
         Assert.True(SpinWait.SpinUntil(() => {
