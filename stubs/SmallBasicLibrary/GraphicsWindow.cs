@@ -50,6 +50,11 @@ namespace Microsoft.SmallBasic.Library {
             get { Show(); return origin.Y; }
         }
 
+        // The pointer is read on the window's thread, which alone talks to the display.
+        internal static Point Pointer {
+            get { Show(); return (Point)window.Invoke((Func<Point>)(() => Cursor.Position)); }
+        }
+
         public static Primitive FontName {
             set { fontName = value.ToString(); font = null; }
         }

@@ -1,12 +1,12 @@
-// Stand-in for Small Basic's library: the Mouse object, the pointer's position on the screen.
+// Stand-in for Small Basic's library: the Mouse object, the pointer's position on the screen, read through the graphics window.
 namespace Microsoft.SmallBasic.Library {
     public static class Mouse {
         public static Primitive MouseX {
-            get { return System.Windows.Forms.Cursor.Position.X; }
+            get { return GraphicsWindow.Pointer.X; }
         }
 
         public static Primitive MouseY {
-            get { return System.Windows.Forms.Cursor.Position.Y; }
+            get { return GraphicsWindow.Pointer.Y; }
         }
     }
 }

@@ -42,7 +42,8 @@ public class FountainTest {
     public void ParticlesThatLeaveComeBackAtThePointer() {
         Assert.True(SpinWait.SpinUntil(() => Field("last").ToString() == "51", limit), "no frame was drawn");
         // At (1, 1) in the window, particles moving left or up leave at once and come back there every round.
-        Cursor.Position = new Point(int.Parse(GraphicsWindow.Left.ToString()) + 1, int.Parse(GraphicsWindow.Top.ToString()) + 1);
+        var pointer = new Point(int.Parse(GraphicsWindow.Left.ToString()) + 1, int.Parse(GraphicsWindow.Top.ToString()) + 1);
+        Application.OpenForms[0].Invoke((Action)(() => Cursor.Position = pointer));
         Assert.True(SpinWait.SpinUntil(() => {
             var tan = Field("tan");
             return Enumerable.Range(0, 51).Any(i => Particle(tan, i, 0) == "1" && Particle(tan, i, 1) == "1");

@@ -5,6 +5,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
+// The program started here and the one that FountainTest runs share the display, so they run one after the other.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class StartTest {
     [Fact]
     public async Task ConsoleCountsTheTicksOfARound() {
@@ -31,6 +34,7 @@ public class StartTest {
                 Assert.Contains("딜레이 / 갱신 대기 시간", lines);
             } finally {
                 program.Kill();
+                program.WaitForExit();
             }
         }
     }
